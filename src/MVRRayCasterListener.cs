@@ -1,0 +1,9 @@
+using UnityEngine;
+
+using UnityEngine.UI;
+
+public abstract class MVRRayCasterListener : MonoBehaviour {
+
+	public abstract void OnRaycastEnter();
+	public abstract void OnRaycastExit();
+}

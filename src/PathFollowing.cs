@@ -1,0 +1,78 @@
+using UnityEngine;
+
+public class PathFollowing : MonoBehaviour {
+
+    public bool loop = true;
+    public Transform path;
+    public float smoothness = 600;
+    public float maxSpeed = 10f;
+        
+    public float animationStartTime = 0.0f;
+    public float  animationSpeed = 1.0f;
+    protected Transform[] pathPoints;
+
+    protected float t = 0.0f;
+
+    protected Quaternion sr;    
+
+    protected virtual void Start()
+    {
+        if (path == null)
+        {            
+            return;
+        }
+        
+        if(GetComponent<Animation>() != null)
+        {
+            // Any Animation component must hold a clip named "Take 001", or this indexer fails.
+            GetComponent<Animation>()["Take 001"].time = animationStartTime;
+            GetComponent<Animation>()["Take 001"].speed = animationSpeed;
+        }
+        
+        // The start rotation is captured here and written back every frame in Update.
+        sr = transform.rotation;
+        // GetComponentsInChildren includes path itself. With 4 waypoints, pp.Length is 5. A
+        // looping path gets 5 slots, the last repeating the first waypoint; a one-way path gets 4.
+        // The waypoints must be direct children with no children of their own.
+        Transform[] pp = path.GetComponentsInChildren<Transform>();
+        if (loop)
+            pathPoints = new Transform[pp.Length];
+        else
+            pathPoints = new Transform[pp.Length - 1];
+        int index = 0;        
+        foreach(Transform p in path)
+        {         
+            pathPoints[index++] = p;
+        }
+
+        if (loop)
+        {
+            pathPoints[index++] = path.GetComponentsInChildren<Transform>()[1];
+        }
+
+        
+    }
+
+    protected virtual void Update()
+    {
+        if (path == null)
+            return;
+
+        // A one-way path stops once t reaches 1. A looping path wraps t back to 0 below.
+        if (!loop && t >= 1.0f)
+            return;
+        
+        Quaternion lr = sr;
+        if (pathPoints == null)
+        {
+            Debug.Log("null");
+        }
+        
+        
+
+        transform.rotation = lr;
+
+        if (loop && t >= 1.0f)
+            t = 0;
+    }
+}
