@@ -68,6 +68,7 @@ public class Arpon : MonoBehaviour {
 		// Binds input buttons to shots. 
 		MVRInput.rightButton.AddPressedDelegate(new MVRButton.onPressedDelegate(OnShotButtonPressed));
 		MVRInput.rightButton.AddReleasedDelegate(new MVRButton.onReleasedDelegate(OnShotButtonReleased));
+		shotButton.AddPressedDelegate(OnShotUIButtonPressed);
 	}
 	
 	void OnDestroy() {

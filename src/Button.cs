@@ -48,6 +48,12 @@ public class Button : MonoBehaviour {
 		onClick += new onClickDelegate(d.Invoke);
 	}
 	
+	protected void ClearEvents() {
+		onClick = null;
+		onPressed = null;
+		onReleased = null;
+	}
+	
 	protected virtual void Start() {
 		guiTex = this.GetComponent<GUITexture>();
 		pressed = -1;

@@ -5,11 +5,11 @@ using UnityEngine.Events;
 
 public class MVRRayCasterListenerButton : MVRRayCasterListenerActioner {
 
-    public Button BtnButton;
+    public UnityEngine.UI.Button BtnButton;
 
     void Awake() {
         if (null == BtnButton) {
-            BtnButton = GetComponent<Button>();
+            BtnButton = GetComponent<UnityEngine.UI.Button>();
         }
     }
 

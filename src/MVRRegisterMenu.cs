@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class MVRRegisterMenu : MVRMenu
+public class MVRRegisterMenu : MVRMenuOld
 {
 	public Texture2D inputTexture;
 	public Font inputFont;

@@ -3,7 +3,7 @@ using MVR.BILLING;
 using MVR.BILLING.API;
 using UnityEngine.SceneManagement;
 
-public class MainMenu : MonoBehaviour
+public class MainMenu : MonoBehaviour, IMVRPremiumListener
 {
     public GameManager gameManager;
     public MenuInGame menuInGame;
@@ -60,6 +60,7 @@ public class MainMenu : MonoBehaviour
         MVRInput.rightButton.AddReleasedDelegate(OnPauseButtonReleased);
 
         pressed = false;
+        MVRRegisterController.SetPremiumListener(this);
 	}
 
     void OnDestroy()

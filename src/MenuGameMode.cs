@@ -44,11 +44,13 @@ public class MenuGameMode : MonoBehaviour
     void OnBuyClick()
     {
         gameObject.SetActive(false);
+        FindObjectOfType<PremiumPurchase>().Request(onPurchaseFinished);
     }
 
     void OnRestoreClick()
     {
         gameObject.SetActive(false);
+        FindObjectOfType<PremiumPurchase>().Request(onPurchaseFinished, true);
     }
 
     void onPurchaseFinished()

@@ -72,6 +72,22 @@ public class PathFollowing : MonoBehaviour {
 
         transform.rotation = lr;
 
+        float length = 0;
+        for (int i = 1; i < pathPoints.Length; i++)
+            length += Vector3.Distance(pathPoints[i - 1].position, pathPoints[i].position);
+        t = length > 0 ? t + maxSpeed * Time.deltaTime / length : 1.0f;
+        float along = Mathf.Clamp01(t) * length;
+        for (int i = 1; i < pathPoints.Length; i++)
+        {
+            float segment = Vector3.Distance(pathPoints[i - 1].position, pathPoints[i].position);
+            if (along <= segment || i == pathPoints.Length - 1)
+            {
+                transform.position = Vector3.Lerp(pathPoints[i - 1].position, pathPoints[i].position, segment > 0 ? along / segment : 1);
+                break;
+            }
+            along -= segment;
+        }
+
         if (loop && t >= 1.0f)
             t = 0;
     }

@@ -3,7 +3,7 @@ using MVR.BILLING;
 using MVR.BILLING.API;
 
 
-public class goToAd : MonoBehaviour, IMVRBillingListener {
+public class goToAd : MonoBehaviour, MVR.BILLING.API.IMVRBillingListener {
 
 	// Use this for initialization
 	void Start () {

@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MVRRegisterInputKey : MonoBehaviour {
+	public string Key {
+		get { return GetComponent<InputField>().text.Trim(); }
+	}
+}
