@@ -12,7 +12,14 @@ public static partial class Scenes
 		Engine.RegisterScene("Privacy", 1, () => PrivacyScene(false));
 		Engine.RegisterScene("PrivacyVR", 2, () => PrivacyScene(true));
 		Engine.RegisterScene("Splash", 3, Splash);
+		Engine.RegisterScene("RegistroSBS", 4, () => Registro(true));
+		Engine.RegisterScene("RegistroNOSBS", 5, () => Registro(false));
+		Engine.RegisterScene("Menu", 6, () => Menu(false));
+		Engine.RegisterScene("MenuSBS", 7, () => Menu(true));
 		Engine.RegisterScene("Ommi_Scene", 8, OmmiScene);
+		Engine.RegisterScene("Promo", 9, Promo);
+		Engine.RegisterScene("DemoBilling", 10, DemoBillingScene);
+		Engine.RegisterScene("DemoAppTracking", 11, DemoAppTrackingScene);
 	}
 
 	public static GameObject Obj(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)
