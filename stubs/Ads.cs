@@ -27,7 +27,7 @@ namespace GoogleMobileAds.Api
 
 		public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
 
-		public void LoadAd(AdRequest request) => Engine.Later(0.5f, () => {
+		public void LoadAd(AdRequest request) => Engine.Later(3f, () => {
 			if (string.IsNullOrEmpty(adUnitId)) {
 				Engine.Out.WriteLine("[ad] no ad unit id: load failed");
 				OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No ad unit id" });

@@ -15,9 +15,10 @@ public static class Play
 
 	public static string NewData() => Directory.CreateTempSubdirectory("sharks").FullName;
 
-	public static string Run(string scene, string script, string data = null, string lang = "es")
+	public static string Run(string scene, string script, string data = null, string lang = "es", Action setup = null)
 	{
 		ResetStatics();
+		setup?.Invoke();
 		var output = new StringWriter();
 		Host.Run(scene, data ?? NewData(), lang, new StringReader(script), output);
 		return output.ToString();
