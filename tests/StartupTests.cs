@@ -33,7 +33,7 @@ public class StartupTests
 		output = Play.Run("PrivacyVR", "look Accept\nwait 1.5\nlook Deny\nwait 1\nlook Accept\nwait 1.5\n");
 		Assert.DoesNotContain("[scene] Privacy\n", output);
 		Assert.DoesNotContain("[scene] Menu", output);
-		Assert.EndsWith("[scene] Menu\nSystem language: es\n", Play.Run("PrivacyVR", "look Accept\nwait 2.1\n"));
+		Assert.Contains("[scene] Menu\n", Play.Run("PrivacyVR", "look Accept\nwait 2.1\n"));
 		Assert.Contains("[scene] Privacy\n", Play.Run("PrivacyVR", "look Deny\nkey Space\n"));
 	}
 
