@@ -112,7 +112,7 @@ public static class Host
 		Camera cam = Camera.main;
 		if (target == null || cam == null) return;
 		Transform rig = cam.transform.parent ?? cam.transform;
-		Quaternion camInRig = Quaternion.Inverse(rig.rotation) * cam.transform.rotation;
+		Quaternion camInRig = rig == cam.transform ? Quaternion.identity : cam.transform.localRotation;
 		rig.rotation = Quaternion.LookRotation(target.transform.position - cam.transform.position) * Quaternion.Inverse(camInRig);
 	}
 

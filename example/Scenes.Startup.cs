@@ -60,8 +60,9 @@ public static partial class Scenes
 		UIButton("NoCardboard", controller.transform, controller.NoCardboard, "No Cardboard");
 	}
 
-	/// <summary>MVRRegisterController with its message, email and code fields and the go-next button.</summary>
-	public static GameObject RegisterController(out MVRRegisterController controller)
+	/// <summary>MVRRegisterController with its message, email and code fields and the go-next object (a button made
+	/// by `button` (name, parent, onClick) that goes on to the next level, when given).</summary>
+	public static GameObject RegisterController(out MVRRegisterController controller, System.Func<string, Transform, UnityEngine.Events.UnityAction, GameObject> button = null)
 	{
 		GameObject root = Obj("MVRRegisterController");
 		controller = Add<MVRRegisterController>(root);
@@ -72,7 +73,8 @@ public static partial class Scenes
 		GameObject key = Obj("Code", root.transform);
 		Add<InputField>(key);
 		controller.InputKey = Add<MVRRegisterInputKey>(key);
-		controller.buttonGoNextLevel = Obj("GoNext", root.transform);
+		MVRRegisterController c = controller;
+		controller.buttonGoNextLevel = button == null ? Obj("GoNext", root.transform) : button("GoNext", root.transform, () => c.GoToNextLevel());
 		return root;
 	}
 

@@ -13,9 +13,11 @@ public class CameraManager : MonoBehaviour {
 			localSpeed = Vector3.zero;
 			return;
 		}
-		Vector3 velocity = (head != null ? head.forward : transform.forward) * speed;
+		// The harpoon hangs from the head, so its lag is read in the head's axes.
+		Transform view = head != null ? head : transform;
+		Vector3 velocity = view.forward * speed;
 		transform.position += velocity * Time.deltaTime;
-		localSpeed = Quaternion.Inverse(transform.rotation) * velocity;
+		localSpeed = Quaternion.Inverse(view.rotation) * velocity;
 	}
 
 	public void Stop() {

@@ -74,14 +74,16 @@ public class MVRRegister : MonoBehaviour
 		return Regex.IsMatch(email, @"^[^@\s]+@[^@\s]+\.[^@\s]+$");
 	}
 
+	// As MVRRegisterController's messages name them: INVALID_EMAIL when none is given (msgInvalidEmail, "No ha
+	// indicado email"), NO_EMAIL when the text is no email address (msgNoEmail, "Indicado email no formato email").
 	public void verifyUser(string email) {
 		SetState(MVRRegisterState.VERIFYING);
 		if (string.IsNullOrEmpty(email)) {
-			SetState(MVRRegisterState.NO_EMAIL);
+			SetState(MVRRegisterState.INVALID_EMAIL);
 			return;
 		}
 		if (!IsValidEmail(email)) {
-			SetState(MVRRegisterState.INVALID_EMAIL);
+			SetState(MVRRegisterState.NO_EMAIL);
 			return;
 		}
 		Email = email;
