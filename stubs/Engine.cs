@@ -41,7 +41,7 @@ namespace UnityEngine
 			foreach (var c in components) c.destroyed = true;
 			objects.Clear(); components.Clear(); invokes.Clear(); coroutines.Clear(); later.Clear(); toDestroy.Clear();
 			pendingScene = null; inFrame = building = loading = false; QuitRequested = false; fixedTime = 0; CurrentScene = null;
-			Time.Reset(); Input.Reset(); GUI.labels.Clear(); TouchScreenKeyboard.current = null;
+			Time.Reset(); Input.Reset(); Random.Reset(1); GUI.labels.Clear(); TouchScreenKeyboard.current = null;
 			Directory.CreateDirectory(dataPath);
 			Application.persistentDataPath = Path.GetFullPath(dataPath);
 			Application.systemLanguage = language;
