@@ -10,7 +10,7 @@ public static partial class Scenes
 	public static readonly string[] Animals = { "Tortuga", "Mero", "Morena", "Payaso", "Cirujano", "Anguila", "Manta", "Caballito", "Pulpo", "Medusa", "Sardina", "Barracuda" };
 
 	/// <summary>Messages go out in creation order: the album, the options and the instructions are made before the menus that open them.</summary>
-	static void Menu(bool viewChoice)
+	public static void Menu(bool viewChoice)
 	{
 		Common();
 		GameManager gm = Add<GameManager>(Obj("GameManager"));

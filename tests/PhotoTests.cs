@@ -57,7 +57,7 @@ public class PhotoTests
 	public void SaveFileGrowsAndAShoalTakesItsEntriesToTheLastPhoto()
 	{
 		Engine.RegisterScene("PhotoShoal", 95, () => {
-			typeof(Scenes).GetMethod("Menu", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { false });
+			Scenes.Menu(false);
 			GameObject.Find("Shoal").GetComponent<FishShoal>().shoalTag = "Sardina-Barracuda";
 		});
 		string data = Play.NewData();
