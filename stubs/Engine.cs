@@ -292,7 +292,7 @@ namespace UnityEngine
 			if (pendingScene != null && !inFrame) { string next = pendingScene; pendingScene = null; LoadNow(next); }
 		}
 
-		internal static GameObject Clone(GameObject src, Transform parent, Vector3? position = null, Quaternion? rotation = null)
+		internal static GameObject Clone(GameObject src, Vector3? position = null, Quaternion? rotation = null)
 		{
 			var map = new Dictionary<Object, Object>();
 			bool wasBuilding = building;
@@ -302,7 +302,6 @@ namespace UnityEngine
 				copy = CloneTree(src, map);
 				foreach (var pair in map) if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
 				if (position.HasValue) { copy.transform.position = position.Value; copy.transform.rotation = rotation.Value; }
-				if (parent != null) copy.transform.SetParent(parent, false);
 			} finally { building = wasBuilding; }
 			if (!building && copy.activeInHierarchy)
 				foreach (var go in map.Values.OfType<GameObject>().ToList())

@@ -33,16 +33,10 @@ namespace UnityEngine
 			if (go != null) go.transform.root.gameObject.persistent = true;
 		}
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			GameObject copy = Engine.Clone(original as GameObject ?? (original as Component).gameObject, null);
-			return original is GameObject ? copy as T : copy.GetComponent(original.GetType()) as T;
-		}
-
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			GameObject src = original as GameObject ?? (original as Component).gameObject;
-			GameObject copy = Engine.Clone(src, null, position, rotation);
+			GameObject copy = Engine.Clone(src, position, rotation);
 			return original is GameObject ? copy as T : copy.GetComponent(original.GetType()) as T;
 		}
 
@@ -120,8 +114,6 @@ namespace UnityEngine
 		public Component AddComponent(string typeName) =>
 			AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType("UnityEngine." + typeName) ?? a.GetType(typeName)).First(x => x != null));
 
-		public void SendMessage(string method) => Engine.Send(this, method, null);
-
 		public static GameObject Find(string name) =>
 			Engine.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
@@ -170,11 +162,7 @@ namespace UnityEngine
 		public void CancelInvoke(string method) => Engine.CancelInvoke(this, method);
 		public bool IsInvoking(string method) => Engine.IsInvoking(this, method);
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-		public void StopAllCoroutines() => Engine.StopCoroutines(this);
-		public static void print(object message) => Debug.Log(message);
 	}
-
-	public enum Space { World, Self }
 
 	public class Transform : Component, IEnumerable
 	{
@@ -226,7 +214,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 forward => rotation * Vector3.forward;
 		public Vector3 up => rotation * Vector3.up;
 		public Vector3 right => rotation * Vector3.right;
@@ -239,12 +226,6 @@ namespace UnityEngine
 			return new Vector3(s.x != 0 ? l.x / s.x : 0, s.y != 0 ? l.y / s.y : 0, s.z != 0 ? l.z / s.z : 0);
 		}
 
-		public void Rotate(Vector3 axis, float angle, Space space = Space.Self)
-		{
-			if (space == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
-
-		public void LookAt(Vector3 target) => rotation = Quaternion.LookRotation(target - position);
+		public void Rotate(Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
 	}
 }

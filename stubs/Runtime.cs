@@ -49,10 +49,8 @@ namespace UnityEngine
 		static string[] joysticks = new string[0];
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
-		public static bool GetKey(KeyCode k) => held.Contains(k);
 		public static bool GetKeyDown(KeyCode k) => down.Contains(k);
 		public static bool GetKeyUp(KeyCode k) => up.Contains(k);
-		public static bool GetMouseButton(int b) => b == 0 && mouseHeld;
 		public static bool GetMouseButtonDown(int b) => b == 0 && mouseDown;
 		public static bool GetMouseButtonUp(int b) => b == 0 && mouseUp;
 		public static Vector3 mousePosition => mousePos;
@@ -106,13 +104,11 @@ namespace UnityEngine
 		public static void OpenURL(string url) => Engine.Out.WriteLine("[url] " + url);
 		public static void Quit() { Engine.Out.WriteLine("[quit]"); Engine.QuitRequested = true; }
 		public static void LoadLevel(int index) => Engine.RequestLoad(index);
-		public static void LoadLevel(string name) => Engine.RequestLoad(name);
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) => Engine.Out.WriteLine(message);
-		public static void LogWarning(object message) => Engine.Out.WriteLine("[warning] " + message);
 		public static void LogError(object message) => Engine.Out.WriteLine("[error] " + message);
 		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
 		public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
