@@ -68,6 +68,7 @@ public static class Host
 		case "type": Type(a[1], string.Join(" ", a.Skip(2))); break;
 		case "look": Look(a[1]); break;
 		case "move": Found(a[1])?.transform.SetPositionForHost(new Vector3(F(a[2]), F(a[3]), F(a[4]))); break;
+		case "where": Vector3? p = Found(a[1])?.transform.position; if (p != null) Engine.Out.WriteLine(FormattableString.Invariant($"[where] {a[1]} {p.Value.x:F1} {p.Value.y:F1} {p.Value.z:F1}")); return;
 		default: Engine.Out.WriteLine("[host] unknown command: " + a[0]); return;
 		}
 		Engine.Frame();

@@ -124,6 +124,7 @@ public static partial class Scenes
 		Text("Text", endMessage.transform, "¡Has llegado al final del arrecife!");
 		endMessage.SetActive(false);
 		Add<MenuEndGame>(end, e => { e.message = endMessage; e.player = player.transform; });
+		gm.menuEndGame = end;
 		Add<OptionsReminder>(Text("OptionsReminder", null, "Mantén el botón derecho{n}para ver las opciones", 0.5f, 0.15f).gameObject);
 		GameObject badge = Obj("PremiumBadge", null, 0.93f, 0.93f);
 		badge.transform.localScale = new Vector3(0.08f, 0.08f, 1);
@@ -167,12 +168,12 @@ public static partial class Scenes
 		Add<AnimatedMeshScale>(animals["Pulpo"]);
 		Add<AnimatedMeshRotation>(animals["Medusa"]);
 
-		Transform[] rocks = { Thing("Roca", new Vector3(-12, -10, -45)).transform, Thing("Roca", new Vector3(2, -14, -60)).transform };
+		Transform[] rocks = { Thing("Roca", new Vector3(-30, -10, -45)).transform, Thing("Roca", new Vector3(2, -14, -66)).transform };
 		rocks[1].localScale = new Vector3(8, 8, 8);
 		foreach (Transform rock in rocks) Add<FishObstacle>(rock.gameObject, o => o.radius = rock.localScale.x);
 		GameObject shoal = Obj("Shoal", null, -6, -8, -40);
 		GameObject fish = Thing("Fish", Vector3.zero, shoal.transform);
-		Add<FishShoal>(shoal, f => { f.fishType = fish; f.shoalTag = "Sardina"; f.path = Ring("ShoalPath", shoal.transform.position, 10); f.obstacles = rocks; });
+		Add<FishShoal>(shoal, f => { f.fishType = fish; f.shoalTag = "Sardina"; f.path = Ring("ShoalPath", shoal.transform.position, 10); f.obstacles = rocks; f.speed = 1; f.migratoryScale = 1; });
 
 		for (int i = 0; i < 2; i++) {
 			Vector3 centre = new Vector3(i == 0 ? 15 : -15, -10, -80 - 150 * i);

@@ -78,10 +78,10 @@ public class FishShoal : MonoBehaviour {
 		vPathPoints = new Vector3[numPoints];
 		fPathPoints = new float[numPoints];
 
-		for (int i = 1; i < numPoints; i++) {
-			vPathPoints[i] = pathTransforms[i].position;
-			// fPathPoints[i] is the segment length from point i-1 to point i.
-			fPathPoints[i] = Vector3.Distance(pathTransforms[i-1].position, pathTransforms[i].position);
+		for (int i = 0; i < numPoints; i++) {
+			vPathPoints[i] = pathTransforms[i+1].position;
+			// fPathPoints[i] is the segment length from point i-1 to point i; point 0's comes from the last point.
+			fPathPoints[i] = Vector3.Distance(pathTransforms[i == 0 ? numPoints : i].position, pathTransforms[i+1].position);
 		}
 
 		fish = new TFish[fishNum];

@@ -11,6 +11,7 @@ public class GameManager : MonoBehaviour {
 	public AttackMode attackMode;
 	public GameObject arpon;
 	public GameObject gameInterface;
+	public GameObject menuEndGame;
 
 	private static bool paused;
 	private static bool premium;
@@ -34,6 +35,7 @@ public class GameManager : MonoBehaviour {
 	public void SelectMode(int mode) {
 		gameMode = mode;
 		attackMode.enabled = mode == SAFARI_MODE;
+		menuEndGame.SetActive(mode == SAFARI_MODE);
 		if (mode == PHOTO_MODE)
 			arpon.SetActive(false);
 	}

@@ -114,14 +114,23 @@ public class MenuTests
 		Assert.Contains("[scene] Ommi_Scene\n", output);
 		Assert.Contains("[ad] closed\n[scene] Menu\n", output);
 
-		// Made premium in the popup: the free zone's tap loads Menu, whose end message shows in safari mode.
+		// Made premium in the popup after choosing safari: the free zone's tap loads Menu, where photo mode has no end message.
+		string data = Play.NewData();
 		output = Play.Run("Menu", Quadrants + "press TogBought\n" + Action + "move Player 0 -5 -130\ntouch 900 900\n"
-			+ Action + "move Player 0 -5 -1650\nscreen\n");
+			+ Photo + "move Player 0 -5 -1650\nscreen\n", data);
 		Assert.Contains("[scene] Menu\nSystem language: es\n", output);
 		Assert.DoesNotContain("Ommi_Scene", output);
 		Assert.Contains("PREMIUM!\n", output);
+		Assert.DoesNotContain("arrecife", output);
+		Assert.False(GameManager.IsPaused());
+
+		// The premium player's first game, in safari: the end message pauses until a click.
+		output = Play.Run("Menu", Action + "move Player 0 -5 -1650\nscreen\n", data);
 		Assert.Contains("[screen] ¡Has llegado al final del arrecife!\n", output);
 		Assert.True(GameManager.IsPaused());
+		Input.HostMouse(900, 900, true);
+		Engine.Frame();
+		Assert.False(GameManager.IsPaused() || GameObject.Find("EndMessage") != null);
 	}
 
 	[Fact]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -72,7 +73,7 @@ public class SafariTests
 		Assert.Equal(6, Mathf.Abs(manta.x - 4) + Mathf.Abs(manta.z + 90), 2);
 		Assert.NotEqual(10, manta.x, 1);
 		Assert.InRange((Get("Shark").position - new Vector3(35, -10, -80)).magnitude, 5, 7);
-		Vector3[] fish = Engine.AllObjects().Where(g => g.name == "Shoal-Sardina").Select(g => g.transform.position).ToArray();
+		Vector3[] fish = Shoal();
 		Vector3 mean = fish.Aggregate(Vector3.zero, (a, b) => a + b) / fish.Length;
 		Assert.All(fish, f => Assert.InRange((f - mean).magnitude, 0, 6));
 		Assert.InRange((mean - new Vector3(-6, -8, -40)).magnitude, 2, 20);
@@ -85,7 +86,21 @@ public class SafariTests
 		Get("Pulpo").localScale = Vector3.one * 2;
 		Engine.Frame();
 		Assert.True(Get("Medusa").localRotation == Quaternion.identity && Get("Pulpo").localScale == Vector3.one);
+
+		// The shoal comes within 5 units of its path's waypoints in the path's order, lap after lap, and keeps away from the origin.
+		Transform[] waypoints = Enumerable.Range(0, 4).Select(k => Get("ShoalPath").GetChild(k)).ToArray();
+		var reached = new List<int>();
+		for (int i = 0; i < 60 * 60; i++) {
+			Engine.Frame();
+			mean = Shoal().Aggregate(Vector3.zero, (a, b) => a + b) / fish.Length;
+			Assert.True(mean.magnitude > 20, "near the origin: " + mean);
+			int near = System.Array.FindIndex(waypoints, w => (w.position - mean).magnitude < 5);
+			if (near >= 0 && (reached.Count == 0 || reached[^1] != near)) reached.Add(near);
+		}
+		Assert.Equal(new[] { 0, 1, 2, 3, 0 }, reached);
 	}
+
+	static Vector3[] Shoal() => Engine.AllObjects().Where(g => g.name == "Shoal-Sardina").Select(g => g.transform.position).ToArray();
 
 	[Fact]
 	public void PlayerBreathesEmergesDipsIsHurtAndKilled()
