@@ -29,11 +29,8 @@ public class MVRRegisterController : MonoBehaviour {
 	public string msgNoKey = "Debes indicar un código";     // No ha indicado clave
 	public string msgInvalidCode = "INVALID_CODE";
 
-	static IMVRPremiumListener premiumListener;
-
 	public static void SetPremiumListener(IMVRPremiumListener listener) {
-		premiumListener = listener;
-		premiumListener.OnPremiumResponse(MVRRegister.IsPremium);
+		listener.OnPremiumResponse(MVRRegister.IsPremium);
 	}
 
 	public void GoToNextLevel(float delay = 0) {

@@ -15,7 +15,6 @@ namespace GoogleMobileAds.Api
 
 	public class AdFailedToLoadEventArgs : EventArgs
 	{
-		public string Message;
 	}
 
 	public class InterstitialAd
@@ -30,7 +29,7 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request) => Engine.Later(3f, () => {
 			if (string.IsNullOrEmpty(adUnitId)) {
 				Engine.Out.WriteLine("[ad] no ad unit id: load failed");
-				OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No ad unit id" });
+				OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
 			} else {
 				loaded = true;
 				OnAdLoaded?.Invoke(this, EventArgs.Empty);

@@ -1,9 +1,10 @@
 // Stand-in for the store's billing SDK: the user never pays here. Purchase ends in OnBillingFailed, RestoreAll in
-// OnBillingRestored(true) with nothing owned, GetItemCount is 0 unless a test's own call owns an item.
+// OnBillingRestored(true) with what is owned, which is nothing unless a test's own call owns an item.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
-public enum MVRBillingState { READY, UNAVAILABLE }
+public enum MVRBillingState { READY }
 
 public class MVRBillingItem
 {
@@ -40,7 +41,7 @@ public static class MVRBilling
 	public static void SetOwnedForTest(string id, int count) => owned[id] = count;
 
 	static void Answer(string id, System.Action<IMVRBillingListener> call) => Engine.Later(1f, () => {
-		Engine.Out.WriteLine("[store] " + (id == null ? "restore: nothing owned" : "purchase " + id + ": not paid"));
+		Engine.Out.WriteLine("[store] " + (id == null ? "restore: " + (owned.Count == 0 ? "nothing owned" : string.Join(", ", owned.Select(o => o.Key + " x" + o.Value))) : "purchase " + id + ": not paid"));
 		if (listener is IMVRBillingListener l) call(l);
 		else (listener as MVR.BILLING.API.IMVRBillingListener)?.OnBillingEvent(new MVR.BILLING.API.MVRBillingInfo());
 	});

@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static TextWriter Out = Console.Out;
 		/// <summary>host: set by Application.Quit.</summary>
 		public static bool QuitRequested;
-		public static string CurrentScene { get; private set; }
 
 		static int seqCounter;
 		static readonly List<GameObject> objects = new List<GameObject>();
@@ -40,7 +39,7 @@ namespace UnityEngine
 			foreach (var go in objects) go.destroyed = true;
 			foreach (var c in components) c.destroyed = true;
 			objects.Clear(); components.Clear(); invokes.Clear(); coroutines.Clear(); later.Clear(); toDestroy.Clear();
-			pendingScene = null; inFrame = building = loading = false; QuitRequested = false; fixedTime = 0; CurrentScene = null;
+			pendingScene = null; inFrame = building = loading = false; QuitRequested = false; fixedTime = 0;
 			Time.Reset(); Input.Reset(); Random.Reset(1); GUI.labels.Clear(); TouchScreenKeyboard.current = null;
 			Directory.CreateDirectory(dataPath);
 			Application.persistentDataPath = Path.GetFullPath(dataPath);
@@ -279,7 +278,6 @@ namespace UnityEngine
 			}
 			Out.WriteLine("[scene] " + name);
 			foreach (var go in objects.Where(g => g.transform.parent is null && !g.persistent).ToList()) DestroyNow(go);
-			CurrentScene = name;
 			int mark = seqCounter;
 			building = loading = true;
 			try {

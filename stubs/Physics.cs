@@ -19,8 +19,7 @@ namespace UnityEngine
 	public class SphereCollider : Collider
 	{
 		public float radius = 0.5f;
-		public Vector3 center = Vector3.zero;
-		internal Vector3 WorldCenter => transform.TransformPoint(center);
+		internal Vector3 WorldCenter => transform.position;
 		internal float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); } }
 
 		internal override float Hit(Ray ray)
@@ -43,13 +42,12 @@ namespace UnityEngine
 	public class BoxCollider : Collider
 	{
 		public Vector3 size = Vector3.one;
-		public Vector3 center = Vector3.zero;
 		Vector3 Half { get { Vector3 s = Vector3.Scale(size, transform.lossyScale) / 2; return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)); } }
 
 		internal override float Hit(Ray ray)
 		{
 			Quaternion inv = Quaternion.Inverse(transform.rotation);
-			Vector3 o = inv * (ray.origin - transform.TransformPoint(center)), d = inv * ray.direction, h = Half;
+			Vector3 o = inv * (ray.origin - transform.position), d = inv * ray.direction, h = Half;
 			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
 			for (int i = 0; i < 3; i++) {
 				if (Math.Abs(d[i]) < 1e-8f) { if (Math.Abs(o[i]) > h[i]) return -1; continue; }
@@ -62,7 +60,7 @@ namespace UnityEngine
 
 		internal override Vector3 Closest(Vector3 p)
 		{
-			Vector3 c = transform.TransformPoint(center), l = Quaternion.Inverse(transform.rotation) * (p - c), h = Half;
+			Vector3 c = transform.position, l = Quaternion.Inverse(transform.rotation) * (p - c), h = Half;
 			for (int i = 0; i < 3; i++) l[i] = Mathf.Clamp(l[i], -h[i], h[i]);
 			return c + transform.rotation * l;
 		}

@@ -93,7 +93,7 @@ namespace UnityEngine
 		public static int height => 1080;
 	}
 
-	public enum SystemLanguage { English, Spanish, French, German, Italian, Portuguese, Unknown }
+	public enum SystemLanguage { English, Spanish }
 
 	public static class Application
 	{
@@ -245,7 +245,6 @@ namespace UnityEngine
 	public class GUIText : GUIElement
 	{
 		public string text = "";
-		public Color color = Color.white;
 	}
 
 	/// <summary>A screen-space image: transform.position is the viewport centre, localScale the viewport size, plus pixelInset.</summary>

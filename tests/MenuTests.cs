@@ -14,6 +14,32 @@ public class MenuTests
 
 	static int Count(string output, string line) => output.Split('\n').Count(l => l == line);
 
+	public class ProbeMenu : MVRMenuOld
+	{
+		protected override void OnLeftClick() => Debug.Log("left click");
+		protected override void OnRightClick() => Debug.Log("right click");
+	}
+
+	[Fact]
+	public void SideBySideMenuTakesKeysAndScreenHalvesInThePhonesLanguage()
+	{
+		Engine.RegisterScene("ProbeSBS", 90, () => {
+			Scenes.Common();
+			Scenes.MainCamera();
+			GameObject menu = Scenes.Obj("Menu");
+			Scenes.Text("Title", menu.transform, "Opciones");
+			Scenes.Add<ProbeMenu>(menu, m => {
+				m.leftButton = Scenes.GameButton("Left", menu.transform, 0.25f, 0.5f, 0.5f, 1, "Menú principal");
+				m.rightButton = Scenes.GameButton("Right", menu.transform, 0.75f, 0.5f, 0.5f, 1, "Continuar");
+				m.leftButton.enabled = m.rightButton.enabled = false;
+			});
+		});
+		string output = Play.Run("ProbeSBS", "key RightArrow\nclick 400 500\nscreen\n", lang: "en");
+		Assert.Contains("right click\nleft click\n", output);
+		Assert.Contains("[screen] Options", output);
+		Assert.Contains("[screen] Main menu", output);
+	}
+
 	[Fact]
 	public void PurchaseAndRestoreAnswerUnpaidAndATapBringsTheModeMenuBack()
 	{

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -6,7 +7,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
-// Photo mode (job 11) and the album (job 12) in the Menu scene, side-by-side unless said.
+// Photo mode (job 11) and the album and its save file (job 12) in the Menu scene, side-by-side unless said.
 public class PhotoTests
 {
 	// The mode menu's Photo button; the first trigger after it is swallowed (MenuGameMode.StartGame).
@@ -66,6 +67,11 @@ public class PhotoTests
 		string output = Play.Run("PhotoShoal", Start + "look Tortuga\n" + Snap
 			+ "move Player -6 -8 -48\nlook Shoal-Sardina-Barracuda\n" + Snap, data);
 		InOrder(output, "Faltan: 3", "Te faltan 2.", "Faltan: 0", "[screen] ¡ENHORABUENA!");
+
+		// A file of another shape is refused.
+		using (var file = File.Create(Path.Combine(data, "sharksvr.dat")))
+			new BinaryFormatter().Serialize(file, new List<string> { "x" });
+		Assert.Contains("SerializationException in AlbumMenu.Start: Unexpected type", Play.Run("Menu", "", data));
 	}
 
 	[Fact]

@@ -13,7 +13,7 @@ public static class Play
 {
 	static Dictionary<FieldInfo, object> statics;
 
-	public static string NewData() => Directory.CreateTempSubdirectory("sharks").FullName;
+	public static string NewData() => Directory.CreateTempSubdirectory("reef").FullName;
 
 	public static string Run(string scene, string script, string data = null, string lang = "es", Action setup = null)
 	{

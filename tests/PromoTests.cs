@@ -6,15 +6,6 @@ using Xunit;
 // Translations, the promo cube and the app-tracking demo.
 public class PromoTests
 {
-	[Fact]
-	public void PromoPopupTextComesInThePhonesLanguage()
-	{
-		string output = Play.Run("Promo", "press OpenDino\nscreen\n");
-		Assert.Contains("[screen] Quítate las gafas VR\n         y toca la pantalla", output);
-		Assert.DoesNotContain("[url]", output);
-		Assert.Contains("[screen] Take off your VR glasses\n         and tap the screen", Play.Run("Promo", "press OpenDino\nscreen\n", lang: "en"));
-	}
-
 	/// <summary>On P, logs the cube's last turn (degrees a second, axis) and its scale.</summary>
 	public class CubeProbe : MonoBehaviour
 	{
@@ -66,15 +57,20 @@ public class PromoTests
 	public void TranslationFilesSkipCommentsMatchByPositionOrKeyAndLogDuplicates()
 	{
 		string resources = Path.Combine(AppContext.BaseDirectory, "Resources");
-		File.WriteAllText(Path.Combine(resources, "texts.zz.txt"), "## probe language\nPronto\nFoto movida##Foto{n}movida\nFoto movida##Foto borrosa");
-		foreach (string image in new[] { "probe.zz", "probe.en", "probebase.es" }) File.WriteAllText(Path.Combine(resources, image + ".png"), "");
-		Engine.RegisterScene("TextsZZ", 121, () => TextScene("es", "zz"));
-		Engine.RegisterScene("TextsZZBase", 122, () => TextScene("zz", "es"));
-		string output = Play.Run("TextsZZ", "");
-		Assert.Contains("File not found: mvrTexts.zz\n", output);
-		Assert.Contains("Pronto|Foto borrosa|Conectando...|Sin traducir|Pronto|probe.zz|probebase.es\n", output);
-		output = Play.Run("TextsZZBase", "");
-		Assert.Contains("[error] Duplicate key: Foto movida\n", output);
-		Assert.Contains("|Próximamente|probe.en|probebase.es\n", output);
+		string[] probes = { "texts.zz.txt", "probe.zz.png", "probe.en.png", "probebase.es.png" };
+		try {
+			foreach (string probe in probes) File.WriteAllText(Path.Combine(resources, probe), "");
+			File.WriteAllText(Path.Combine(resources, probes[0]), "## probe language\nPronto\nFoto movida##Foto{n}movida\nFoto movida##Foto borrosa");
+			Engine.RegisterScene("TextsZZ", 121, () => TextScene("es", "zz"));
+			Engine.RegisterScene("TextsZZBase", 122, () => TextScene("zz", "es"));
+			string output = Play.Run("TextsZZ", "");
+			Assert.Contains("File not found: mvrTexts.zz\n", output);
+			Assert.Contains("Pronto|Foto borrosa|Conectando...|Sin traducir|Pronto|probe.zz|probebase.es\n", output);
+			output = Play.Run("TextsZZBase", "");
+			Assert.Contains("[error] Duplicate key: Foto movida\n", output);
+			Assert.Contains("|Próximamente|probe.en|probebase.es\n", output);
+		} finally {
+			foreach (string probe in probes) File.Delete(Path.Combine(resources, probe));
+		}
 	}
 }

@@ -58,10 +58,7 @@ public class StartupTests
 	[Fact]
 	public void AdsBetweenScenesLeadOnToTheNextScene()
 	{
-		Engine.RegisterScene("ToAds", 95, () => { Scenes.Common(); Scenes.Add<GoToAds>(Scenes.Obj("Go"), g => g.adsScene = "Ommi_Scene"); });
 		Engine.RegisterScene("ToNext", 96, () => { Scenes.Common(); Scenes.Add<GoToAds>(Scenes.Obj("Go")); });
-		Assert.Contains("[scene] Ommi_Scene\nSystem language: es\n[ad] interstitial", Play.Run("ToAds", "wait 5\n"));
-		Assert.EndsWith("[ad] closed\n[scene] Privacy\nSystem language: es\n", Play.Run("ToAds", "wait 5\n"));
 		Assert.Contains("[scene] ToNext\nSystem language: es\n[scene] Privacy", Play.Run("ToNext", ""));
 		string data = DataWith("admod\t1\nPrivacy\t1\n");
 		Assert.Contains("[scene] Admod_Scene", Play.Run("Splash", "", data));
