@@ -173,7 +173,7 @@ public static partial class Scenes
 		foreach (Transform rock in rocks) Add<FishObstacle>(rock.gameObject, o => o.radius = rock.localScale.x);
 		GameObject shoal = Obj("Shoal", null, -6, -8, -40);
 		GameObject fish = Thing("Fish", Vector3.zero, shoal.transform);
-		Add<FishShoal>(shoal, f => { f.fishType = fish; f.shoalTag = "Sardina"; f.path = Ring("ShoalPath", shoal.transform.position, 10); f.obstacles = rocks; f.speed = 1; f.migratoryScale = 1; });
+		Add<FishShoal>(shoal, f => { f.fishType = fish; f.shoalTag = "Sardina"; f.path = Ring("ShoalPath", shoal.transform.position, 10); f.obstacles = rocks; f.speed = 1; f.migratoryScale = 2; });
 
 		for (int i = 0; i < 2; i++) {
 			Vector3 centre = new Vector3(i == 0 ? 15 : -15, -10, -80 - 150 * i);

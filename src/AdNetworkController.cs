@@ -26,6 +26,7 @@ public class AdNetworkController : MonoBehaviour {
 	}
 
 	void GoNext() {
+		interstitial.Destroy();
 		SceneManager.LoadScene(NextScene);
 	}
 }

@@ -78,18 +78,21 @@ public class AdmodInit : MonoBehaviour
     // Called when an ad request has failed to load.
     public void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
+        interstitial.Destroy();
         SceneManager.LoadScene("Splash");
     }
 
     // Called when the ad is closed.
     public void HandleOnAdClosed(object sender, EventArgs args)
     {
+        interstitial.Destroy();
         SceneManager.LoadScene("Splash");
     }
 
     // Called when the ad click caused the user to leave the application.
     public void HandleOnAdLeftApplication(object sender, EventArgs args)
     {
+        interstitial.Destroy();
         SceneManager.LoadScene("Splash");
     }
 }

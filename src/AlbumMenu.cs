@@ -142,7 +142,7 @@ public class AlbumMenu : MonoBehaviour {
 		// Set after Pause(true) so the scale is 1 whatever Pause set.
 		Time.timeScale = 1.0f;
 		playerLastPosition = player.position;
-		playerLastRotation = player.localRotation;
+		playerLastRotation = player.rotation;
 		float mvrFacingAngle = mvrCamera.transform.localRotation.eulerAngles.y;
 		// Subtracting the headset's local yaw makes the view face the album however the head is
 		// turned.
@@ -194,8 +194,14 @@ public class AlbumMenu : MonoBehaviour {
 				return;
 			}
 		}
-		albumData = (AlbumData)bf.Deserialize(file);
-		file.Close();
+		try {
+			albumData = (AlbumData)bf.Deserialize(file);
+		} catch(Exception) {
+			// A truncated or foreign file leaves defaults in memory; the next save rewrites it.
+			CreateData();
+		} finally {
+			file.Close();
+		}
 		// Si hemos añadido nuevos elementos al album, hay que añadir más posiciones al array de datos
 		if(albumData.captured.Length < namesList.Length) {
 			int[] copyCaptured = new int[namesList.Length];

@@ -124,10 +124,10 @@ public class Arpon : MonoBehaviour {
 				GetComponent<Renderer>().enabled = true;
 			}
 			
-			// This runs after the height check, so pause state has the final say on the target.
+			// This runs after the height check, so a pause hides the target at any height.
 			if(GameManager.IsPaused()) {
 				target.GetComponent<GUITexture>().enabled = false;
-			} else {
+			} else if(player.position.y <= (-0.16f)) {
 				target.GetComponent<GUITexture>().enabled = true;
 			}
 		}

@@ -91,10 +91,10 @@ public class Button : MonoBehaviour {
 				for (int i = 0; i < Input.touchCount; ++i) {
 					Touch touch = Input.GetTouch(i);
 					if(touch.fingerId == pressed 
-						&& touch.phase == TouchPhase.Ended) {
+						&& (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)) {
 						// onReleased always fires when the captured finger lifts; Click fires only
 						// if it lifts over the button.
-						if(Test(touch.position))
+						if(touch.phase == TouchPhase.Ended && Test(touch.position))
 							Click();
 						pressed = -1;
 						isPressed = false;

@@ -297,7 +297,7 @@ public class FishShoal : MonoBehaviour {
 				if (ii_rot.x > 0.8F) {
 					ii_rot.x = 0.8F;
 				}
-			} else if (diff.y < 0.01F) {
+			} else if (diff.y < -0.01F) {
 				ii_rot.x -= angleTweak;
 				if (ii_rot.x < -0.4F) {
 					ii_rot.x = -0.4F;

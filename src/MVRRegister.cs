@@ -74,16 +74,15 @@ public class MVRRegister : MonoBehaviour
 		return Regex.IsMatch(email, @"^[^@\s]+@[^@\s]+\.[^@\s]+$");
 	}
 
-	// As MVRRegisterController's messages name them: INVALID_EMAIL when none is given (msgInvalidEmail, "No ha
-	// indicado email"), NO_EMAIL when the text is no email address (msgNoEmail, "Indicado email no formato email").
+	// NO_EMAIL when none is given, INVALID_EMAIL when the text is no email address.
 	public void verifyUser(string email) {
 		SetState(MVRRegisterState.VERIFYING);
 		if (string.IsNullOrEmpty(email)) {
-			SetState(MVRRegisterState.INVALID_EMAIL);
+			SetState(MVRRegisterState.NO_EMAIL);
 			return;
 		}
 		if (!IsValidEmail(email)) {
-			SetState(MVRRegisterState.NO_EMAIL);
+			SetState(MVRRegisterState.INVALID_EMAIL);
 			return;
 		}
 		Email = email;

@@ -18,8 +18,8 @@ public class MVRRegisterController : MonoBehaviour {
 	public float LoadLevelDelay = 1;
 	
 	public string msgConnecting = "Conectando...";
-	public string msgNoEmail = "Email no válido";				// Indicado email no formato email
-	public string msgInvalidEmail = "Debes indicar un email";	// No ha indicado email
+	public string msgNoEmail = "Debes indicar un email";		// No ha indicado email
+	public string msgInvalidEmail = "Email no válido";			// Indicado email no formato email
 	public string msgValidating = "Validando...";
 	public string msgRequestError = "Error identificando el usuario";
 	public string msgEmailEnviado = "Se ha enviado un email a la dirección indicada.";

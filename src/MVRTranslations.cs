@@ -119,7 +119,7 @@ public class MVRTranslations : MonoBehaviour {
             int split = line.IndexOf(_lineSplitter);
             if (0 > split) {
                 if (baseWholes.Count > i) {
-                    key = baseWholes[i];
+                    key = baseWholes[i].Split(new[] { _lineSplitter }, StringSplitOptions.None)[0];
                 }
             }
             else {

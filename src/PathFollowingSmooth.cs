@@ -120,7 +120,7 @@ public class PathFollowingSmooth : MonoBehaviour {
 	protected virtual void Update () {
 
 		// An index outside the points stops movement; without loop this is where the route ends.
-		if (curPoint >= pathPoints.Length)
+		if (pathPoints == null || curPoint >= pathPoints.Length)
 			return;
 		if (curPoint < 0)
 			return;

@@ -86,12 +86,12 @@ public class PlayerAudio : MonoBehaviour {
 					UpdateStateOut();
 		
 			} else {
-				// After the one-shot damage clip ends, the saved clip and volume resume, looping.
+				// After the one-shot damage clip ends, the saved clip and volume resume, played once.
 				if (!GetComponent<AudioSource>().isPlaying) {
 					giveDamage = false;
 					GetComponent<AudioSource>().volume = lastVolume;
 					GetComponent<AudioSource>().clip = lastClip;
-					GetComponent<AudioSource>().loop = true;
+					GetComponent<AudioSource>().loop = false;
 					GetComponent<AudioSource>().Play();
 				}
 			}

@@ -208,7 +208,7 @@ public class RatateCube : MonoBehaviour {
         cube.enabled = true;
         for (int i = 0; i < transform.childCount; i++)
         {
-            transform.GetChild(i).GetComponent<BoxCollider>().enabled = false;
+            transform.GetChild(i).GetComponent<BoxCollider>().enabled = true;
         }
     }
 

@@ -38,6 +38,7 @@ public class SharkController : PathFollowingSmooth {
 		drivenOff = true;
 		UnsetPriorityPoint();
 		direction = -direction;
-		curPoint = (curPoint + direction + pathPoints.Length) % pathPoints.Length;
+		if (pathPoints != null)
+			curPoint = (curPoint + direction + pathPoints.Length) % pathPoints.Length;
 	}
 }

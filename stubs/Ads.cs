@@ -45,5 +45,12 @@ namespace GoogleMobileAds.Api
 			Engine.Out.WriteLine("[ad] interstitial " + adUnitId + " shows");
 			Engine.Later(1f, () => { Engine.Out.WriteLine("[ad] closed"); OnAdClosed?.Invoke(this, EventArgs.Empty); });
 		}
+
+		public void Destroy()
+		{
+			loaded = false;
+			OnAdLoaded = OnAdClosed = OnAdLeavingApplication = null;
+			OnAdFailedToLoad = null;
+		}
 	}
 }

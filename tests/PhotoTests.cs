@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -68,10 +67,12 @@ public class PhotoTests
 			+ "move Player -6 -8 -48\nlook Shoal-Sardina-Barracuda\n" + Snap, data);
 		InOrder(output, "Faltan: 3", "Te faltan 2.", "Faltan: 0", "[screen] ¡ENHORABUENA!");
 
-		// A file of another shape is refused.
-		using (var file = File.Create(Path.Combine(data, "sharksvr.dat")))
-			new BinaryFormatter().Serialize(file, new List<string> { "x" });
-		Assert.Contains("SerializationException in AlbumMenu.Start: Unexpected type", Play.Run("Menu", "", data));
+		// A file cut short, as by an interrupted save, gives a fresh album that photos go on filling.
+		string path = Path.Combine(data, "sharksvr.dat");
+		File.WriteAllBytes(path, File.ReadAllBytes(path)[..40]);
+		output = Play.Run("Menu", Start + "look Tortuga\n" + Snap, data);
+		InOrder(output, "Faltan: 12", "Faltan: 11");
+		Assert.DoesNotContain("[exception]", output);
 	}
 
 	[Fact]

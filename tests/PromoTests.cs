@@ -68,7 +68,8 @@ public class PromoTests
 			Assert.Contains("Pronto|Foto borrosa|Conectando...|Sin traducir|Pronto|probe.zz|probebase.es\n", output);
 			output = Play.Run("TextsZZBase", "");
 			Assert.Contains("[error] Duplicate key: Foto movida\n", output);
-			Assert.Contains("|Próximamente|probe.en|probebase.es\n", output);
+			// Positional Spanish lines against those base lines take their key: the last one wins.
+			Assert.Contains("|Nueva foto en tu álbum. Te faltan {0}.\n\nMantén botón derecho\npara ver el álbum|Conectando...|Sin traducir|Próximamente|probe.en|probebase.es\n", output);
 		} finally {
 			foreach (string probe in probes) File.Delete(Path.Combine(resources, probe));
 		}

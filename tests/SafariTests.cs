@@ -43,6 +43,12 @@ public class SafariTests
 		Arpon arpon = Object.FindObjectOfType<Arpon>();
 		Assert.False(Engine.AllComponents().OfType<GUITexture>().Single(g => g.texture == arpon.targetTexture).enabled);
 		Assert.InRange((arpon.transform.localPosition - new Vector3(0.3f, -0.4f, 1 - 1.5f * 1.5f)).magnitude, 0, 1e-3f);
+
+		// A shark placed with no path stays put and is still driven off.
+		Engine.RegisterScene("PathlessShark", 97, () => { Scenes.Menu(false); Get("Shark").GetComponent<SharkController>().path = null; });
+		output = Play.Run("PathlessShark", Safari + "move Shark 4 -5 -8\nlook Shark\n" + Fire + "wait 0.5\n", Registered());
+		Assert.Contains("Tiburón alcanzado", output);
+		Assert.DoesNotContain("[exception]", output);
 	}
 
 	[Fact]
@@ -98,6 +104,22 @@ public class SafariTests
 			if (near >= 0 && (reached.Count == 0 || reached[^1] != near)) reached.Add(near);
 		}
 		Assert.Equal(new[] { 0, 1, 2, 3, 0 }, reached);
+
+		// A lone fish whose goal lies level ahead swims level.
+		Engine.RegisterScene("LevelShoal", 96, () => {
+			Scenes.Menu(false);
+			FishShoal shoal = Get("Shoal").GetComponent<FishShoal>();
+			shoal.fishNum = 1;
+			shoal.radius = 0;
+			shoal.path = Scenes.Obj("Course").transform;
+			Scenes.Obj("Goal", shoal.path, -6, -8, 60);
+		});
+		Play.Run("LevelShoal", "");
+		for (int i = 0; i < 300; i++) {
+			Engine.Frame();
+			Assert.Equal(0, Get("Shoal-Sardina").eulerAngles.x);
+		}
+		Assert.Equal(-8, Get("Shoal-Sardina").position.y);
 	}
 
 	static Vector3[] Shoal() => Engine.AllObjects().Where(g => g.name == "Shoal-Sardina").Select(g => g.transform.position).ToArray();
@@ -105,10 +127,11 @@ public class SafariTests
 	[Fact]
 	public void PlayerBreathesEmergesDipsIsHurtAndKilled()
 	{
-		string output = Play.Run("Menu", "move Player -4 -7 -76\nwait 0.5\nmove Player 0 -5 0\nwait 1\nmove Player 0 1 0\nframes 2\nmove Player 0 -5 0\nframes 2\n"
+		string output = Play.Run("Menu", "move Player -4 -7 -76\nwait 0.5\nmove Player 0 -5 0\nwait 1\nmove Player 0 1 0\nframes 2\nmove Player 0 -5 0\nwait 2.5\n"
 			+ "move Shark 0 -5 -1\nframes 2\n");
+		// After the damage clip, clips play once again: the dip ends and breathing goes on.
 		InOrder(output, "[sound] breath", "[sound] inAmbient", "[sound] damage", "[sound] breath", "[sound] emerge", "[sound] outAmbient",
-			"[sound] dip", "[sound] inAmbient", "[sound] death", "[sound] danger1 attack");
+			"[sound] dip", "[sound] inAmbient", "[sound] breath", "[sound] death", "[sound] danger1 attack");
 	}
 
 	[Fact]
