@@ -17,16 +17,16 @@ public class Animal : MonoBehaviour {
 			collider.radius = photoRadius;
 		}
 		// Añadimos el gameObject a la lista de targets posibles
-		if(GameManager.gameMode == 1) {
+		if(GameManager.gameMode == GameManager.PHOTO_MODE) {
 			ScoutingMode.AddTargetable(this.gameObject);
 		}
 	}
 	
 	/// <summary>
-	/// Animals flagged for attack mode are hidden whenever they are enabled in mode 2.
+	/// Animals flagged for attack mode are hidden whenever they are enabled in safari mode.
 	/// </summary>
 	void OnEnable () {
-		if(disableOnAttackMode && GameManager.gameMode == 2)
+		if(disableOnAttackMode && GameManager.gameMode == GameManager.SAFARI_MODE)
 			this.gameObject.SetActive(false);
 	}
 }

@@ -96,7 +96,7 @@ public class Arpon : MonoBehaviour {
 	}
 	
 	void OnShotButtonPressed() {
-		if(GameManager.gameMode == 2)
+		if(GameManager.gameMode == GameManager.SAFARI_MODE)
 			OnShotUIButtonPressed();
 	}
 	
@@ -111,7 +111,7 @@ public class Arpon : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// En modo ataque, muestra u oculta el target, la flecha y el arpón según la altura del jugador
-		if(GameManager.gameMode == 2) {
+		if(GameManager.gameMode == GameManager.SAFARI_MODE) {
 			// Above y = -0.16 the target, loaded arrow and harpoon are hidden.
 			if(player.position.y > (-0.16f)) {
 				target.GetComponent<GUITexture>().enabled = false;

@@ -87,7 +87,7 @@ public class ScoutingMode : MonoBehaviour {
 		Debug.Log("foto");
 		if (MVRInput.rightButton.cancelNextClick)
 			return;
-		if (GameManager.gameMode == 1){
+		if (GameManager.gameMode == GameManager.PHOTO_MODE){
 			PhotoAction();
 		}
 	}
