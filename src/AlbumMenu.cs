@@ -97,7 +97,7 @@ public class AlbumMenu : MonoBehaviour {
 		int n = 0;
 		for(int i = 0; i < rows; ++i) {
 			for(int j = 0; j < columns; ++j) {
-				frames[n] = Instantiate(frame, empty.transform.position, empty.transform.rotation) as GameObject;
+				frames[n] = Instantiate(frame, empty.transform.position, empty.transform.rotation);
 				TextMesh txt = frames[n].GetComponentsInChildren<TextMesh>()[0];
 				if(namesList.Length > n) {
 					txt.text = namesList[n];

@@ -58,7 +58,7 @@ public class Arpon : MonoBehaviour {
 		flechas = new Flecha[numFlechas];
 		// A pool of numFlechas arrows reused in turn; each shot takes the next one.
 		for(int i=0; i<numFlechas; i++) {
-			flechas[i] = (Flecha)Instantiate(flecha, flecha.transform.position, flecha.transform.rotation);
+			flechas[i] = Instantiate(flecha, flecha.transform.position, flecha.transform.rotation);
 			flechas[i].transform.localScale = this.transform.localScale;
 			flechas[i].name = flecha.name;
 			flechas[i].active = false;

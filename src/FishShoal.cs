@@ -87,7 +87,7 @@ public class FishShoal : MonoBehaviour {
 		fish = new TFish[fishNum];
 
 		for(int i = 0; i < fishNum; i++) {
-			fish[i].instance = Instantiate(fishType, transform.position, transform.rotation) as GameObject;
+			fish[i].instance = Instantiate(fishType, transform.position, transform.rotation);
 
 			fish[i].instance.layer = 8;
 			fish[i].instance.GetComponent<Renderer>().receiveShadows = false;
@@ -105,10 +105,10 @@ public class FishShoal : MonoBehaviour {
 
 			// The SphereCollider must exist before AddTargetable, which looks it up and disables
 			// it.
-			SphereCollider sc = fish[i].instance.AddComponent<SphereCollider>() as SphereCollider;
+			SphereCollider sc = fish[i].instance.AddComponent<SphereCollider>();
 			sc.radius = 2;
 
-			Animal animal = fish[i].instance.AddComponent<Animal>() as Animal;
+			Animal animal = fish[i].instance.AddComponent<Animal>();
 			// Photos only count from closer than 20 units.
 			animal.minDistance = 20;
 
@@ -283,13 +283,13 @@ public class FishShoal : MonoBehaviour {
 			}
 
 			// Pitch is mapped to -180..180, then to radians with flipped sign; later scaled by
-			// -57.29578 back to degrees.
+			// -Rad2Deg back to degrees.
 			Vector3 ii_rot = fish[i].instance.transform.eulerAngles;
 			if (ii_rot.x > 180) {
 				ii_rot.x -= 360;
 			}
 
-			ii_rot *= -0.017453292F;
+			ii_rot *= -Mathf.Deg2Rad;
 
 			if (diff.y > 0.01F) {
 				ii_rot.x += angleTweak;
@@ -350,7 +350,7 @@ public class FishShoal : MonoBehaviour {
 			// Roll is zero unless the fish panics.
 			ii_rot.z = -fish[i].dyaw * 20 * (fish[i].panicSpeed*2);
 
-			ii_rot *= -57.29578F;
+			ii_rot *= -Mathf.Rad2Deg;
 			fish[i].instance.transform.eulerAngles = ii_rot;
 
 			fish[i].dir = fish[i].instance.transform.forward;

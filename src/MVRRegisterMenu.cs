@@ -37,7 +37,7 @@ public class MVRRegisterMenu : MVRMenuOld
 			inputGO.transform.localScale = new Vector3(0.6f, 0.15f, 1);
 			inputGO.AddComponent("GUITexture");			
 			inputGO.guiTexture.pixelInset = new Rect(0,-10,0,0);
-			inputGO.guiTexture.texture = (Texture)inputTexture;
+			inputGO.guiTexture.texture = inputTexture;
 		}
 	}
 	

@@ -27,8 +27,7 @@ public class MVRTranslations : MonoBehaviour {
     static StreamReader openFile(string filename, string idiom) {
         string path = Path.Combine(Application.streamingAssetsPath, "MVR/MVRTranslations/" + filename + "." + idiom + ".txt");
         try {
-            StreamReader rx = new StreamReader(path);
-            return rx;
+            return new StreamReader(path);
         }
         catch (Exception) {}
         return null;
@@ -165,8 +164,7 @@ public class MVRTranslations : MonoBehaviour {
 
     static Texture2D loadImage(string filename, string idiom) {        
         string path = filename.Replace("?", "." + idiom);
-        Texture2D image = Resources.Load(path, typeof(Texture2D)) as Texture2D;
-        return image;
+        return Resources.Load(path, typeof(Texture2D)) as Texture2D;
     }
 
     public static Texture2D GetImage(string filename) {

@@ -62,7 +62,6 @@ public class PathFollowing : MonoBehaviour {
         if (!loop && t >= 1.0f)
             return;
         
-        Quaternion lr = sr;
         if (pathPoints == null)
         {
             Debug.Log("null");
@@ -70,7 +69,7 @@ public class PathFollowing : MonoBehaviour {
         
         
 
-        transform.rotation = lr;
+        transform.rotation = sr;
 
         float length = 0;
         for (int i = 1; i < pathPoints.Length; i++)

@@ -127,9 +127,9 @@ public class ScoutingMode : MonoBehaviour {
 				msg.ShowMessage(string.Format(photoCongrats), 4.0f);
 			} else {
 				if(noSBSCamera.active){
-					msg.ShowMessage(string.Format(photoOK, (object)photosLeft), 4.0f);
+					msg.ShowMessage(string.Format(photoOK, photosLeft), 4.0f);
 				} else {
-					msg.ShowMessage(string.Format(photoOKSBS, (object)photosLeft), 4.0f);
+					msg.ShowMessage(string.Format(photoOKSBS, photosLeft), 4.0f);
 				}
 			}
 		}
