@@ -6,7 +6,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
 
-// Photo mode (job 11) and the album and its save file (job 12) in the Menu scene, side-by-side unless said.
+// Photo mode and the album and its save file in the Menu scene, side-by-side unless said.
 public class PhotoTests
 {
 	// The mode menu's Photo button; the first trigger after it is swallowed (MenuGameMode.StartGame).

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5, 6, 17 and DemoBilling (7): the registration forms, the premium state and the billing demo.
+// The registration forms, the premium state and the billing demo.
 public class RegisterTests
 {
 	const string Quadrants = "touch 10 1070\ntouch 1910 1070\ntouch 1910 10\ntouch 10 10\n";

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1-4: privacy consent, privacy in VR, the start-up ad and the ads between scenes.
+// Privacy consent, privacy in VR, the start-up ad and the ads between scenes.
 public class StartupTests
 {
 	static string DataWith(string prefs)
