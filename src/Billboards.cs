@@ -29,10 +29,10 @@ public class Billboards : MonoBehaviour {
 			rend.enabled = Mathf.Abs(curCamera.transform.position.z - billboard.transform.position.z) < EnabledDistance;
 			if(rend.enabled && rend.isVisible)
 			{
-				Vector3 rotation2 = new Vector3(0.0f, 180.0f, 0.0f);
+				Vector3 halfTurn = new Vector3(0.0f, 180.0f, 0.0f);
 				// The camera's Euler angles plus a 180 degree yaw are added to the saved rotation,
 				// so the billboard turns with the camera.
-				Vector3 finalRotation = _initialRotation[billboard] + curCamera.transform.eulerAngles + rotation2 ;
+				Vector3 finalRotation = _initialRotation[billboard] + curCamera.transform.eulerAngles + halfTurn ;
 				billboard.transform.eulerAngles = finalRotation ;
 			}
 		}
